@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public abstract class ConsumeableItemObject : ItemObject
+{
+    public ConsumableType subType;
+    public AnimatorOverrideController animation;
+}
