@@ -301,7 +301,7 @@ public class Battle : MonoBehaviour
                 break;
 
             case 1:
-                if (attackButtonClicked == true || spellButtonClicked == true)
+                if (attackButtonClicked == true || spellButtonClicked == true || itemButtonClicked == true)
                 {
                     enemyAttackBlocked = false;
                     actionTextPanel.SetActive(true);
@@ -310,6 +310,7 @@ public class Battle : MonoBehaviour
                     EnemyAttack();
                     attackButtonClicked = false;
                     spellButtonClicked = false;
+                    itemButtonClicked = false;
                     buttons.SetActive(false);
                     yield return new WaitForSeconds(1.5f);
                     playerSpriteAnimation.GetComponent<Animator>().SetBool("isAttacking", false);
@@ -365,7 +366,7 @@ public class Battle : MonoBehaviour
         {
             if (spell.name == name)
             {
-                spellDamage = new Damage(spell.physicalDamage, spell.heatDamage, spell.coldDamage, spell.heal);
+                spellDamage = new Damage(spell.physicalDamage, spell.heatDamage, spell.coldDamage, spell.natureDamage);
                 spellAccuracy = spell.accuracy;
                 spellName = spell.spellName;
                 spellTarget = spell.target;

@@ -8,3 +8,4 @@ public enum ItemType {Consumeable, Equipment}
 public enum EquipmentType { MainHandOne, MainHandTwo, OffHand, Head, Body, Boot}
 public enum ConsumableType {Potion}
 public enum PotionType {HealthPotion, ManaPotion, HybridPotion}
+public enum Scenes {Menu, World, Battle, Status}
