@@ -1,0 +1,123 @@
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class StatusTests : GameTest
+{
+    private void OpenChestAndStatus(params string[] then)
+    {
+        Do("click New Game", "press RightArrow", "press E", "click Status");
+        Do(then);
+    }
+
+    [Fact]
+    public void TheStatusScreenOpensOnlyAtRestAndShowsTheStats()
+    {
+        Do("click New Game");
+        Input.pressed.Add(KeyCode.RightArrow);
+        Engine.Frame();
+        game.FindButton("Status").onClick.Invoke();
+        Engine.Frame();
+        Assert.Equal((int)Scenes.World, Scene);
+
+        Do("wait 1", "click Status");
+        Assert.Equal((int)Scenes.Status, Scene);
+        Assert.Equal("Level: 1", Text("Level"));
+        Assert.Equal("Exp: 0 / 100", Text("Exp"));
+        Assert.Equal("Health: 10 / 10", Text("Health"));
+        Assert.Equal("Mana: 10 / 10", Text("Mana"));
+        Assert.Equal("Armor: 0", Text("Armor"));
+        Assert.Equal("Block Chance: 0", Text("BlockChance"));
+        Assert.Equal("Evasion Chance 10", Text("Evasion"));
+        Assert.Equal("Physical Damage: 1", Text("PhysicalDamage"));
+        Assert.Equal("Accuracy : 90", Text("Accuracy"));
+
+        Do("click Back");
+        Assert.Equal((int)Scenes.World, Scene);
+        Assert.Equal(new Vector2(1f, 0f), Position("Player"));
+    }
+
+    [Fact]
+    public void APotionUsedOnTheStatusScreenHealsUpToTheMaximum()
+    {
+        OpenChestAndStatus("click Inventory");
+        Player.playerCurrentHealth = 4;
+
+        Do("click Health Potion");
+        Assert.Equal(9, Player.playerCurrentHealth);
+        Do("click Health Potion", "click Health Potion");
+        Assert.Equal(10, Player.playerCurrentHealth);
+        Assert.Equal(0, Count(assets.potionInventory, assets.healthPotion));
+        Assert.Null(game.FindButton("Health Potion"));
+    }
+
+    [Fact]
+    public void EquippingChangesTheStatsAndTheBattle()
+    {
+        OpenChestAndStatus("click Equipment", "click Main Hand", "click Iron Sword", "click Off Hand", "click Wooden Shield",
+            "click Head", "click Iron Helmet", "click Body", "click Chain Mail", "click Boot", "click Leather Boots", "click Status");
+
+        Assert.Equal("Physical Damage: 4", Text("PhysicalDamage"));
+        Assert.Equal("Accuracy : 95", Text("Accuracy"));
+        Assert.Equal("Armor: 5", Text("Armor"));
+        Assert.Equal("Heat Resistance: 20", Text("HeatResistance"));
+        Assert.Equal("Block Value: 2", Text("BlockValue"));
+        Assert.Equal(Color.red, Find("BootSlotPanel").transform.GetChild(0).GetComponent<Image>().color);
+
+        Do("click Equipment", "click Main Hand");
+        Find("MainHandSlotPanel").transform.GetChild(1).GetComponent<Button>().onClick.Invoke();
+        Assert.Equal(new[] { false, true }, assets.weaponInventory.Container.Items.Take(2).Select(s => s.isEquiped));
+        Assert.Equal("chest-sword-2", assets.equipment.mainHandUniqueID);
+
+        Do("click Back");
+        Player.Evasion = 0;
+        Press("RightArrow", 6);
+        Do("click Attack", "wait 2");
+        Assert.Equal("You deal 4 damage ", Text("ActionText"));
+        Do("press Mouse0");
+        Assert.Contains(Text("PlayerHealth"), new[] { "Player Health: 10 / 10", "Player Health: 9 / 10" });
+    }
+
+    [Fact]
+    public void UnequipClearsEverySlot()
+    {
+        OpenChestAndStatus("click Equipment", "click Main Hand", "click Iron Sword", "click Head", "click Iron Helmet", "click Unequip");
+
+        Assert.Null(assets.equipment.mainHandItem);
+        Assert.Null(assets.equipment.headItem);
+        Assert.DoesNotContain(assets.weaponInventory.Container.Items, s => s.isEquiped);
+    }
+
+    [Fact]
+    public void LoadBringsBackTheSavedPotions()
+    {
+        OpenChestAndStatus("click Save", "click Inventory", "click Health Potion");
+        Assert.True(File.Exists(Application.persistentDataPath + "/potions.save"));
+        Assert.Equal(2, Count(assets.potionInventory, assets.healthPotion));
+
+        Do("click Load");
+        Assert.Equal(3, Count(assets.potionInventory, assets.healthPotion));
+        Assert.Equal(new ItemObject[] { assets.healthPotion, assets.manaPotion }, assets.potionInventory.Container.Items.Select(s => s.item));
+    }
+
+    [Fact]
+    public void ExitQuitsAndEmptiesTheInventories()
+    {
+        OpenChestAndStatus("click Equipment", "click Main Hand", "click Iron Sword", "click Exit");
+
+        Assert.False(game.running);
+        Assert.Empty(assets.potionInventory.Container.Items);
+        Assert.Empty(assets.weaponInventory.Container.Items);
+        Assert.Null(assets.equipment.mainHandItem);
+    }
+
+    [Fact]
+    public void TheItemTestButtonLogs()
+    {
+        OpenChestAndStatus("click ItemTest");
+
+        Assert.Contains("Test Button", game.log);
+    }
+}
