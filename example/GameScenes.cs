@@ -214,13 +214,12 @@ public static class GameScenes
         return label;
     }
 
-    private static GameObject Button(string name, GameObject parent, string text, UnityAction action)
+    private static void Button(string name, GameObject parent, string text, UnityAction action)
     {
         Button button = Assets.Ui<Button>(name, parent);
         button.gameObject.AddComponent<Image>();
         button.onClick.AddListener(action);
         Label("Text", button.gameObject, text);
-        return button.gameObject;
     }
 
     private static GameObject Slot(string name, GameObject parent, string text, UnityAction action)

@@ -8,7 +8,6 @@ namespace UnityEngine
 {
     public enum KeyCode
     {
-        None,
         Mouse0,
         UpArrow,
         DownArrow,
