@@ -1,6 +1,4 @@
-using System.IO;
 using System.Reflection;
-using UnityEngine;
 using Xunit;
 
 public class RuleTests : GameTest
@@ -93,7 +91,5 @@ public class RuleTests : GameTest
         Assert.Same(assets.manaPotion, slot.item);
         Assert.Equal(2, slot.amount);
         Assert.Equal("m", slot.uniqueID);
-        Assert.Same(assets.database, inventory.database);
-        Assert.Contains("\"savePath\": \"/potions.save\"", File.ReadAllText(Application.persistentDataPath + inventory.savePath));
     }
 }

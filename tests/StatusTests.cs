@@ -1,3 +1,5 @@
+using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -90,16 +92,33 @@ public class StatusTests : GameTest
         Assert.DoesNotContain(assets.weaponInventory.Container.Items, s => s.isEquiped);
     }
 
-    [Fact]
-    public void LoadBringsBackTheSavedPotions()
+    private static string RunTheStart(string dataHome, params string[] commands)
     {
-        OpenChestAndStatus("click Save", "click Inventory", "click Health Potion");
-        Assert.True(File.Exists(Application.persistentDataPath + "/potions.save"));
-        Assert.Equal(2, Count(assets.potionInventory, assets.healthPotion));
+        ProcessStartInfo start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Example.dll"))
+        {
+            RedirectStandardInput = true,
+            RedirectStandardOutput = true,
+            Environment = { ["XDG_DATA_HOME"] = dataHome }
+        };
+        using Process process = Process.Start(start);
+        process.StandardInput.Write(string.Join("\n", commands));
+        process.StandardInput.Close();
+        string output = process.StandardOutput.ReadToEnd();
+        process.WaitForExit();
+        return output;
+    }
 
-        Do("click Load");
-        Assert.Equal(3, Count(assets.potionInventory, assets.healthPotion));
-        Assert.Equal(new ItemObject[] { assets.healthPotion, assets.manaPotion }, assets.potionInventory.Container.Items.Select(s => s.item));
+    [Fact]
+    public void ALaterRunLoadsTheSavedPotions()
+    {
+        string dataHome = Directory.CreateTempSubdirectory().FullName;
+        RunTheStart(dataHome, "click New Game", "press RightArrow", "press E", "click Status", "click Save");
+
+        string[] screens = RunTheStart(dataHome, "click New Game", "click Status", "click Load", "click Inventory", "click Health Potion").Split("> ");
+        Directory.Delete(dataHome, true);
+        Assert.Contains("Name \"Health Potion\"\n  Amount \"3\"\n", screens[4]);
+        Assert.Contains("Name \"Mana Potion\"\n  Amount \"1\"\n", screens[4]);
+        Assert.Contains("Name \"Health Potion\"\n  Amount \"2\"\n", screens[5]);
     }
 
     [Fact]

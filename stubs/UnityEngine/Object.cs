@@ -13,6 +13,11 @@ namespace UnityEngine
         private readonly int instanceID = ++lastInstanceID;
         private string objectName;
 
+        public Object()
+        {
+            Engine.instances.Add(instanceID, this);
+        }
+
         public virtual string name
         {
             get { return objectName; }

@@ -199,8 +199,6 @@ namespace UnityEngine
     // Unity's serializer: public and [SerializeField] fields; engine objects by instance id.
     public static class JsonUtility
     {
-        private static readonly Dictionary<int, Object> written = new Dictionary<int, Object>();
-
         public static string ToJson(object obj, bool prettyPrint)
         {
             (obj as ISerializationCallbackReceiver)?.OnBeforeSerialize();
@@ -264,9 +262,7 @@ namespace UnityEngine
 
             public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer)
             {
-                Object reference = (Object)value;
-                written[reference.GetInstanceID()] = reference;
-                new JObject { ["instanceID"] = reference.GetInstanceID() }.WriteTo(writer);
+                new JObject { ["instanceID"] = ((Object)value).GetInstanceID() }.WriteTo(writer);
             }
 
             public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
@@ -275,7 +271,7 @@ namespace UnityEngine
                 {
                     return null;
                 }
-                written.TryGetValue(JObject.Load(reader).Value<int>("instanceID"), out Object reference);
+                Engine.instances.TryGetValue(JObject.Load(reader).Value<int>("instanceID"), out Object reference);
                 return reference;
             }
         }
