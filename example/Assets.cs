@@ -13,6 +13,7 @@ public class Assets
     public PotionObject manaPotion;
     public PotionObject shroom;
     public WeaponObject sword;
+    public WeaponObject axe;
     public OffHandObject shield;
     public ArmorObject helmet;
     public ArmorObject bodyArmor;
@@ -46,6 +47,9 @@ public class Assets
         sword = Item<WeaponObject>("IronSword", "Iron Sword");
         sword.physicalDamage = 4;
         sword.accuracy = 95;
+        axe = Item<WeaponObject>("SteelAxe", "Steel Axe");
+        axe.physicalDamage = 6;
+        axe.accuracy = 80;
 
         shield = Item<OffHandObject>("WoodenShield", "Wooden Shield");
         shield.armor = 1;
@@ -61,7 +65,7 @@ public class Assets
         boots.natureResistance = 10;
 
         database = ScriptableObject.CreateInstance<ItemDatabaseObject>();
-        database.Items = new ItemObject[] { healthPotion, manaPotion, shroom, sword, shield, helmet, bodyArmor, boots };
+        database.Items = new ItemObject[] { healthPotion, manaPotion, shroom, sword, axe, shield, helmet, bodyArmor, boots };
         database.OnAfterDeserialize();
 
         potionInventory = Inventory("PotionInventory", "/potions.save");

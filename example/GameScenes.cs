@@ -62,7 +62,7 @@ public static class GameScenes
             new ContainerSlot { item = assets.manaPotion, amount = 1, uniqueID = "chest-mana-1" },
             new ContainerSlot { item = assets.healthPotion, amount = 1, uniqueID = "chest-health-2" },
             new ContainerSlot { item = assets.sword, amount = 1, uniqueID = "chest-sword-1" },
-            new ContainerSlot { item = assets.sword, amount = 1, uniqueID = "chest-sword-2" },
+            new ContainerSlot { item = assets.axe, amount = 1, uniqueID = "chest-sword-2" },
             new ContainerSlot { item = assets.shield, amount = 1, uniqueID = "chest-shield" },
             new ContainerSlot { item = assets.helmet, amount = 1, uniqueID = "chest-helmet" },
             new ContainerSlot { item = assets.bodyArmor, amount = 1, uniqueID = "chest-body" },

@@ -68,16 +68,18 @@ public class StatusTests : GameTest
         Assert.Equal("Block Value: 2", Text("BlockValue"));
         Assert.Equal(Color.red, Find("BootSlotPanel").transform.GetChild(0).GetComponent<Image>().color);
 
-        Do("click Equipment", "click Main Hand");
-        Find("MainHandSlotPanel").transform.GetChild(1).GetComponent<Button>().onClick.Invoke();
+        Do("click Equipment", "click Main Hand", "click Steel Axe", "click Status");
         Assert.Equal(new[] { false, true }, assets.weaponInventory.Container.Items.Take(2).Select(s => s.isEquiped));
+        Assert.Same(assets.axe, assets.equipment.mainHandItem);
         Assert.Equal("chest-sword-2", assets.equipment.mainHandUniqueID);
+        Assert.Equal("Physical Damage: 6", Text("PhysicalDamage"));
+        Assert.Equal("Accuracy : 80", Text("Accuracy"));
 
         Do("click Back");
         Player.Evasion = 0;
         Press("RightArrow", 6);
         Do("click Attack", "wait 2");
-        Assert.Equal("You deal 4 damage ", Text("ActionText"));
+        Assert.Equal("You deal 6 damage ", Text("ActionText"));
         Do("press Mouse0");
         Assert.Contains(Text("PlayerHealth"), new[] { "Player Health: 10 / 10", "Player Health: 9 / 10" });
     }
