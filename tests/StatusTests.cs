@@ -94,13 +94,13 @@ public class StatusTests : GameTest
         Assert.DoesNotContain(assets.weaponInventory.Container.Items, s => s.isEquiped);
     }
 
-    private static string RunTheStart(string dataHome, params string[] commands)
+    private static string RunTheStart(params string[] commands)
     {
         ProcessStartInfo start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Example.dll"))
         {
             RedirectStandardInput = true,
             RedirectStandardOutput = true,
-            Environment = { ["XDG_DATA_HOME"] = dataHome }
+            Environment = { ["XDG_DATA_HOME"] = Application.persistentDataPath }
         };
         using Process process = Process.Start(start);
         process.StandardInput.Write(string.Join("\n", commands));
@@ -113,11 +113,9 @@ public class StatusTests : GameTest
     [Fact]
     public void ALaterRunLoadsTheSavedPotions()
     {
-        string dataHome = Directory.CreateTempSubdirectory().FullName;
-        RunTheStart(dataHome, "click New Game", "press RightArrow", "press E", "click Status", "click Save");
+        RunTheStart("click New Game", "press RightArrow", "press E", "click Status", "click Save");
 
-        string[] screens = RunTheStart(dataHome, "click New Game", "click Status", "click Load", "click Inventory", "click Health Potion").Split("> ");
-        Directory.Delete(dataHome, true);
+        string[] screens = RunTheStart("click New Game", "click Status", "click Load", "click Inventory", "click Health Potion").Split("> ");
         Assert.Contains("Name \"Health Potion\"\n  Amount \"3\"\n", screens[4]);
         Assert.Contains("Name \"Mana Potion\"\n  Amount \"1\"\n", screens[4]);
         Assert.Contains("Name \"Health Potion\"\n  Amount \"2\"\n", screens[5]);
