@@ -333,17 +333,25 @@ public class Battle : MonoBehaviour
                         playerSpriteAnimation.GetComponent<Animator>().SetBool("isAttacking", false);
                         enemySpriteAnimation.SetActive(false);
                         yield return WaitForKeyPress(KeyCode.Mouse0);
-                        actionTextPanel.SetActive(false);
-                        buttons.SetActive(true);
                         if (enemyCurrentHealth <= 0)
                         {
                             //enemy tot
                             GainExp();
                             yield return WaitForKeyPress(KeyCode.Mouse0);
+                            if (PlayerData.Instance.CurrentExp >= PlayerData.Instance.MaxExp)
+                            {
+                                LevelUp();
+                                yield return WaitForKeyPress(KeyCode.Mouse0);
+                            }
                             EnemyDeath();
                             yield return WaitForKeyPress(KeyCode.Mouse0);
                             PlayerData.Instance.battleWon = true;
                             SceneManager.LoadScene(1);
+                        }
+                        else
+                        {
+                            actionTextPanel.SetActive(false);
+                            buttons.SetActive(true);
                         }
                     }
 
@@ -502,7 +510,7 @@ public class Battle : MonoBehaviour
             actionTextPanel.SetActive(true);
             actionText.GetComponent<Text>().text = "The Enemies Attack Missed ";
             playerSpriteAnimation.SetActive(true);
-            SetEnemyAnimation(enemyAttack1.animation);
+            SetEnemyAnimation(selectedEnemyAttack.animation);
             playerSpriteAnimation.GetComponent<Animator>().SetBool("isAttacking", true);
         }
         else
@@ -520,7 +528,7 @@ public class Battle : MonoBehaviour
                     blockedDamage = 0;
                 }
                 playerSpriteAnimation.SetActive(true);
-                SetEnemyAnimation(enemyAttack1.animation);
+                SetEnemyAnimation(selectedEnemyAttack.animation);
                 playerSpriteAnimation.GetComponent<Animator>().SetBool("isAttacking", true);
                 actionTextPanel.SetActive(true);
                 actionText.GetComponent<Text>().text = "The Enemy attacks you with " + selectedEnemyAttack.atttackName + " you Block it and it deals " + blockedDamage + " damage ";
@@ -532,7 +540,7 @@ public class Battle : MonoBehaviour
                 Damage enemyAttackDamage = new Damage(selectedEnemyAttack.physicalDamage, selectedEnemyAttack.heatDamage, selectedEnemyAttack.coldDamage, selectedEnemyAttack.heal);
                 ResistanceCheckPlayer(enemyAttackDamage);
                 playerSpriteAnimation.SetActive(true);
-                SetEnemyAnimation(enemyAttack1.animation);
+                SetEnemyAnimation(selectedEnemyAttack.animation);
                 playerSpriteAnimation.GetComponent<Animator>().SetBool("isAttacking", true);
                 actionTextPanel.SetActive(true);
                 actionText.GetComponent<Text>().text = "The Enemy attacks you with " + selectedEnemyAttack.atttackName + " and deals " + damageAfterRes + " damage ";
@@ -714,7 +722,8 @@ public class Battle : MonoBehaviour
         theorColdDMG = ((double)damage.GetColdDamage() - (double)damage.GetColdDamage()/100 * (double)playerColdResistance);
         if (theorColdDMG < 0) { theorColdDMG = 0; }
         
-        theorNatDMG = (double)damage.GetNatureDamage();
+        theorNatDMG = ((double)damage.GetNatureDamage() - (double)damage.GetNatureDamage()/100 * (double)playerNatureResistance);
+        if (theorNatDMG < 0) { theorNatDMG = 0; }
         
         damageAfterRes = (int)theorPlayDMG + (int)theorHeatDMG + (int)theorColdDMG + (int)theorNatDMG;
     }
@@ -835,6 +844,7 @@ public class Battle : MonoBehaviour
         {
             currentMana = PlayerData.Instance.MaxMana;
         }
+        PlayerData.Instance.CurrentMana = currentMana;
         
         PlayerData.Instance.CurrentExp += exp;
 

@@ -96,6 +96,7 @@ public class StatusUI : MonoBehaviour
 
     void Start()
     {
+        equipmentInventory = PlayerData.Instance.weaponInventory;
         CreateInventoryDisplay();
     }
 

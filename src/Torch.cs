@@ -26,6 +26,7 @@ public class Torch : MonoBehaviour
         {
             animator.SetBool("isActive", true);
             lightSource.SetActive(true);
+            isActive = true;
         }
     }
 
@@ -36,6 +37,7 @@ public class Torch : MonoBehaviour
             animator.SetBool("isActive", true);
             lightSource.SetActive(true);
             objectData.AddTag("active");
+            isActive = true;
         }
     }
 }

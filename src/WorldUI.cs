@@ -1,7 +1,7 @@
 /*
  * Shows a popup row for an added item on a shared panel for three seconds. The prefab needs the
  * name text, sprite image and amount text as children 0, 1 and 2. When the coroutine ends, it
- * destroys its row and hides the whole panel.
+ * destroys its row and hides the whole panel once no other row is showing.
  */
 using System.Collections;
 using System.Collections.Generic;
@@ -13,12 +13,14 @@ public class WorldUI : MonoBehaviour
 {
     public GameObject addedItemPanel;
     public GameObject addedItemPrefab;
+    private int shownItems;
 
     public IEnumerator ShowAddedItems(ContainerSlot slot)
     {
         if (!addedItemPanel.activeSelf) {
             addedItemPanel.SetActive(true);
         }
+        shownItems++;
         
         GameObject item = Instantiate(addedItemPrefab);
         item.transform.SetParent(addedItemPanel.transform,false);
@@ -27,6 +29,10 @@ public class WorldUI : MonoBehaviour
         item.transform.GetChild(2).GetComponent<Text>().text = slot.amount.ToString();
         yield return new WaitForSeconds(3f);
         Destroy(item);
-        addedItemPanel.SetActive(false);
+        shownItems--;
+        if (shownItems == 0)
+        {
+            addedItemPanel.SetActive(false);
+        }
     }
 }

@@ -90,6 +90,7 @@ public class BattleTests : GameTest
 
         Do("click Items", "click Mana Potion");
         Assert.Equal("Mana 10 / 10", Text("Mana"));
+        Assert.Equal(10, Player.CurrentMana);
         Assert.Null(game.FindButton("Mana Potion"));
     }
 
@@ -133,5 +134,23 @@ public class BattleTests : GameTest
 
         Do("press Mouse0");
         Assert.Equal((int)Scenes.Menu, Scene);
+    }
+
+    [Fact]
+    public void AFasterEnemyDefeatedGivesTheLevelWithoutTheButtons()
+    {
+        assets.equipment.mainHandItem = assets.axe;
+        FightWolf();
+        Player.CurrentExp = 40;
+
+        Turn("Attack");
+        Turn("Attack");
+        Assert.Equal("You gain 60 Experience", Text("ActionText"));
+        Assert.False(Find("Buttons").activeSelf);
+        Do("press Mouse0");
+        Assert.Equal("You gain a new Level", Text("ActionText"));
+        Do("press Mouse0");
+        Assert.Equal("You Win", Text("ActionText"));
+        Assert.Equal(2, Player.CurrentLevel);
     }
 }

@@ -92,6 +92,10 @@ public class StatusTests : GameTest
         Assert.Null(assets.equipment.mainHandItem);
         Assert.Null(assets.equipment.headItem);
         Assert.DoesNotContain(assets.weaponInventory.Container.Items, s => s.isEquiped);
+
+        Do("click Main Hand", "click Iron Sword", "click Back", "click Status", "click Equipment", "click Unequip");
+        Assert.Null(assets.equipment.mainHandItem);
+        Assert.DoesNotContain(assets.weaponInventory.Container.Items, s => s.isEquiped);
     }
 
     private static string RunTheStart(params string[] commands)
