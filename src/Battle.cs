@@ -269,7 +269,7 @@ public class Battle : MonoBehaviour
                         yield return WaitForKeyPress(KeyCode.Mouse0);
                         //zurück zu Camp
                         PlayerData.Instance.battleWon = true;
-                        SceneManager.LoadScene(1);
+                        SceneManager.LoadScene((int)Scenes.World);
 
                     }
                     else
@@ -288,7 +288,7 @@ public class Battle : MonoBehaviour
                             //player dead
                             PlayerDeath();
                             yield return WaitForKeyPress(KeyCode.Mouse0);
-                            SceneManager.LoadScene(0);
+                            SceneManager.LoadScene((int)Scenes.Menu);
                         }
                         else
                         {
@@ -321,7 +321,7 @@ public class Battle : MonoBehaviour
                         //player dead
                         PlayerDeath();
                         yield return WaitForKeyPress(KeyCode.Mouse0);
-                        SceneManager.LoadScene(0);
+                        SceneManager.LoadScene((int)Scenes.Menu);
                     }
                     else
                     {
@@ -346,7 +346,7 @@ public class Battle : MonoBehaviour
                             EnemyDeath();
                             yield return WaitForKeyPress(KeyCode.Mouse0);
                             PlayerData.Instance.battleWon = true;
-                            SceneManager.LoadScene(1);
+                            SceneManager.LoadScene((int)Scenes.World);
                         }
                         else
                         {
@@ -365,7 +365,7 @@ public class Battle : MonoBehaviour
         PlayerData.Instance.playerCurrentHealth = playerCurrentHealth;
         PlayerData.Instance.SavePlayer();
         PlayerData.Instance.SetEscaped(true);
-        SceneManager.LoadScene(1);
+        SceneManager.LoadScene((int)Scenes.World);
     }
 
     void SpellButtonOnClick(string name)

@@ -8,6 +8,6 @@ public class MenuScript : MonoBehaviour
         PlayerData.Instance.ResetPlayer();
         WorldData.Instance.Clear();
         PlayerData.Instance.potionInventory.Clear();
-        SceneManager.LoadScene(1); 
+        SceneManager.LoadScene((int)Scenes.World); 
     }
 }

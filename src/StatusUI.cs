@@ -748,7 +748,7 @@ public class StatusUI : MonoBehaviour
 
     public void BackButton()
     {
-        SceneManager.LoadScene(1);
+        SceneManager.LoadScene((int)Scenes.World);
     }
 
     public void InventoryButton()
