@@ -124,7 +124,7 @@ public class Battle : MonoBehaviour
         //Generieren der Magie Buttons
         for (int i = 0; i < PlayerData.Instance.spellList.Count; i++)
         {
-            GameObject button = Instantiate(spellButtonPrefab) as GameObject;
+            GameObject button = Instantiate(spellButtonPrefab);
             button.transform.SetParent(panelToAttachSpellButtonsTo.transform, false);
             button.transform.GetChild(0).GetComponent<Text>().text = PlayerData.Instance.spellList[i].spellName;
             string name = PlayerData.Instance.spellList[i].name;
@@ -695,12 +695,12 @@ public class Battle : MonoBehaviour
 
     public void SetPlayerAnimation(AnimatorOverrideController controller)
     {
-        enemySpriteAnimation.GetComponent<Animator>().runtimeAnimatorController = controller as RuntimeAnimatorController;
+        enemySpriteAnimation.GetComponent<Animator>().runtimeAnimatorController = controller;
     }
 
     public void SetEnemyAnimation(AnimatorOverrideController controller)
     {
-        playerSpriteAnimation.GetComponent<Animator>().runtimeAnimatorController = controller as RuntimeAnimatorController;
+        playerSpriteAnimation.GetComponent<Animator>().runtimeAnimatorController = controller;
     }
 
 
@@ -713,16 +713,16 @@ public class Battle : MonoBehaviour
         double theorNatDMG = 0;
         
 
-        theorPlayDMG = ((double)damage.GetPhysicalDamage() - (double)playerArmor);
+        theorPlayDMG = (damage.GetPhysicalDamage() - playerArmor);
         if(theorPlayDMG < 0) { theorPlayDMG = 0; }
         
-        theorHeatDMG = ((double)damage.GetHeatDamage() - (double)damage.GetHeatDamage()/100 * (double)playerHeatResistance);
+        theorHeatDMG = (damage.GetHeatDamage() - (double)damage.GetHeatDamage()/100 * playerHeatResistance);
         if (theorHeatDMG < 0) { theorHeatDMG = 0; }
         
-        theorColdDMG = ((double)damage.GetColdDamage() - (double)damage.GetColdDamage()/100 * (double)playerColdResistance);
+        theorColdDMG = (damage.GetColdDamage() - (double)damage.GetColdDamage()/100 * playerColdResistance);
         if (theorColdDMG < 0) { theorColdDMG = 0; }
         
-        theorNatDMG = ((double)damage.GetNatureDamage() - (double)damage.GetNatureDamage()/100 * (double)playerNatureResistance);
+        theorNatDMG = (damage.GetNatureDamage() - (double)damage.GetNatureDamage()/100 * playerNatureResistance);
         if (theorNatDMG < 0) { theorNatDMG = 0; }
         
         damageAfterRes = (int)theorPlayDMG + (int)theorHeatDMG + (int)theorColdDMG + (int)theorNatDMG;
@@ -737,7 +737,7 @@ public class Battle : MonoBehaviour
         double theorNatDMG = 0;
 
 
-        theorPlayDMG = ((double)damage.GetPhysicalDamage() - (double)enemyArmor);
+        theorPlayDMG = (damage.GetPhysicalDamage() - enemyArmor);
         if (theorPlayDMG < 0) { theorPlayDMG = 0; }
 
         theorHeatDMG = ((double)damage.GetHeatDamage() - (double)damage.GetHeatDamage() / 100 * (double)enemyHeatResistance);
@@ -746,7 +746,7 @@ public class Battle : MonoBehaviour
         theorColdDMG = ((double)damage.GetColdDamage() - (double)damage.GetColdDamage() / 100 * (double)enemyColdResistance);
         if (theorColdDMG < 0) { theorColdDMG = 0; }
 
-        theorNatDMG = (double)damage.GetNatureDamage();
+        theorNatDMG = damage.GetNatureDamage();
 
         damageAfterRes = (int)theorPlayDMG + (int)theorHeatDMG + (int)theorColdDMG + (int)theorNatDMG;
     }
@@ -764,7 +764,7 @@ public class Battle : MonoBehaviour
             }
             else
             {
-                GameObject button = Instantiate(itemButtonPrefab) as GameObject;
+                GameObject button = Instantiate(itemButtonPrefab);
                 button.transform.SetParent(itemPanel.transform, false);
                 button.transform.GetChild(0).GetComponent<Text>().text = slot.item.itemName;
                 button.transform.GetChild(1).GetComponent<Text>().text = slot.amount.ToString();
@@ -787,7 +787,7 @@ public class Battle : MonoBehaviour
             }
             else
             {
-                GameObject button = Instantiate(itemButtonPrefab) as GameObject;
+                GameObject button = Instantiate(itemButtonPrefab);
                 button.transform.SetParent(itemPanel.transform, false);
                 button.transform.GetChild(0).GetComponent<Text>().text = slot.item.itemName;
                 button.transform.GetChild(1).GetComponent<Text>().text = slot.amount.ToString();
@@ -820,7 +820,7 @@ public class Battle : MonoBehaviour
                     buttons.SetActive(false);
                     itemWindow.SetActive(false);
 
-                    itemAnimation.GetComponent<Animator>().runtimeAnimatorController = item.animation as RuntimeAnimatorController; 
+                    itemAnimation.GetComponent<Animator>().runtimeAnimatorController = item.animation;
                     StartCoroutine(ItemAnimation());
                     itemButtonClicked = true;
                 }
@@ -870,7 +870,7 @@ public class Battle : MonoBehaviour
                 TextBox("You use a " + name + " and heal for " + restoredHealth);
                 break;
             case "ManaPotion":
-                TextBox(actionText.GetComponent<Text>().text = "You use a " + name + " and restore " + restoredMana + " Mana");
+                TextBox("You use a " + name + " and restore " + restoredMana + " Mana");
                 break;
         }
     }

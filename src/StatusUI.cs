@@ -166,12 +166,11 @@ public class StatusUI : MonoBehaviour
         for (int i = 0; i < potionInventory.Container.Items.Count; i++)
         {
             InventorySlot slot = potionInventory.Container.Items[i];
-            ConsumeableItemObject consumeableItem = (ConsumeableItemObject)slot.item;
             int itemID = potionInventory.Container.Items[i].ID;
 
             if (itemID == button.GetComponent<InventoryItem>().itemID)
             {
-                if (consumeableItem.type.ToString() == "Consumeable")
+                if (slot.item.type.ToString() == "Consumeable")
                 {
                     usePotion(button, itemID);
                 }
@@ -417,13 +416,11 @@ public class StatusUI : MonoBehaviour
                 {
                     if (slot.isEquiped)
                     {
-                        UnityEngine.Color color = Color.red;
-                        mainHandSlotButtonList[slot].GetComponent<Image>().color = color;
+                        mainHandSlotButtonList[slot].GetComponent<Image>().color = Color.red;
                     }
                     else
                     {
-                        UnityEngine.Color color = Color.white;
-                        mainHandSlotButtonList[slot].GetComponent<Image>().color = color;
+                        mainHandSlotButtonList[slot].GetComponent<Image>().color = Color.white;
                     }
                 }
             }
@@ -438,13 +435,11 @@ public class StatusUI : MonoBehaviour
                 {
                     if (slot.isEquiped)
                     {
-                        UnityEngine.Color color = Color.red;
-                        offHandSlotButtonList[slot].GetComponent<Image>().color = color;
+                        offHandSlotButtonList[slot].GetComponent<Image>().color = Color.red;
                     }
                     else
                     {
-                        UnityEngine.Color color = Color.white;
-                        offHandSlotButtonList[slot].GetComponent<Image>().color = color;
+                        offHandSlotButtonList[slot].GetComponent<Image>().color = Color.white;
                     }
                 }
             }
@@ -459,13 +454,11 @@ public class StatusUI : MonoBehaviour
                 {
                     if (slot.isEquiped)
                     {
-                        UnityEngine.Color color = Color.red;
-                        headSlotButtonList[slot].GetComponent<Image>().color = color;
+                        headSlotButtonList[slot].GetComponent<Image>().color = Color.red;
                     }
                     else
                     {
-                        UnityEngine.Color color = Color.white;
-                        headSlotButtonList[slot].GetComponent<Image>().color = color;
+                        headSlotButtonList[slot].GetComponent<Image>().color = Color.white;
                     }
                 }
             }
@@ -480,13 +473,11 @@ public class StatusUI : MonoBehaviour
                 {
                     if (slot.isEquiped)
                     {
-                        UnityEngine.Color color = Color.red;
-                        bodySlotButtonList[slot].GetComponent<Image>().color = color;
+                        bodySlotButtonList[slot].GetComponent<Image>().color = Color.red;
                     }
                     else
                     {
-                        UnityEngine.Color color = Color.white;
-                        bodySlotButtonList[slot].GetComponent<Image>().color = color;
+                        bodySlotButtonList[slot].GetComponent<Image>().color = Color.white;
                     }
                 }
             }
@@ -501,13 +492,11 @@ public class StatusUI : MonoBehaviour
                 {
                     if (slot.isEquiped)
                     {
-                        UnityEngine.Color color = Color.red;
-                        bootSlotButtonList[slot].GetComponent<Image>().color = color;
+                        bootSlotButtonList[slot].GetComponent<Image>().color = Color.red;
                     }
                     else
                     {
-                        UnityEngine.Color color = Color.white;
-                        bootSlotButtonList[slot].GetComponent<Image>().color = color;
+                        bootSlotButtonList[slot].GetComponent<Image>().color = Color.white;
                     }
                 }
             }
