@@ -170,11 +170,11 @@ public class Battle : MonoBehaviour
     {
         if (PlayerData.Instance.playerEquipment.offHandItem != null)
         {
-            OffHandObject twoHandItem = (OffHandObject)PlayerData.Instance.playerEquipment.offHandItem;
-            playerArmor += twoHandItem.armor;
-            playerHeatResistance += twoHandItem.heatResistance;
-            playerColdResistance += twoHandItem.coldResistance;
-            playerNatureResistance += twoHandItem.natureResistance;
+            OffHandObject offHandItem = (OffHandObject)PlayerData.Instance.playerEquipment.offHandItem;
+            playerArmor += offHandItem.armor;
+            playerHeatResistance += offHandItem.heatResistance;
+            playerColdResistance += offHandItem.coldResistance;
+            playerNatureResistance += offHandItem.natureResistance;
         }
         if (PlayerData.Instance.playerEquipment.headItem != null)
         {
@@ -482,7 +482,7 @@ public class Battle : MonoBehaviour
             SetEnemyAnimation(spellAnimation);
             playerSpriteAnimation.GetComponent<Animator>().SetBool("isAttacking", true);
             if(isHeal == true) {playerCurrentHealth += heal;}
-            if (playerCurrentHealth > playerMaxHealth) { int leenheal = playerCurrentHealth - playerMaxHealth; playerCurrentHealth -= leenheal; } //max Healt
+            if (playerCurrentHealth > playerMaxHealth) { int overheal = playerCurrentHealth - playerMaxHealth; playerCurrentHealth -= overheal; } //max Healt
             actionTextPanel.SetActive(true);
             actionText.GetComponent<Text>().text = "You heal yourself for " + heal;
         }
@@ -707,14 +707,14 @@ public class Battle : MonoBehaviour
     public void ResistanceCheckPlayer(Damage damage)
     {
        
-        double theorPlayDMG = 0;
+        double theorPhysDMG = 0;
         double theorHeatDMG = 0;
         double theorColdDMG = 0;
         double theorNatDMG = 0;
         
 
-        theorPlayDMG = (damage.GetPhysicalDamage() - playerArmor);
-        if(theorPlayDMG < 0) { theorPlayDMG = 0; }
+        theorPhysDMG = (damage.GetPhysicalDamage() - playerArmor);
+        if(theorPhysDMG < 0) { theorPhysDMG = 0; }
         
         theorHeatDMG = (damage.GetHeatDamage() - (double)damage.GetHeatDamage()/100 * playerHeatResistance);
         if (theorHeatDMG < 0) { theorHeatDMG = 0; }
@@ -725,20 +725,20 @@ public class Battle : MonoBehaviour
         theorNatDMG = (damage.GetNatureDamage() - (double)damage.GetNatureDamage()/100 * playerNatureResistance);
         if (theorNatDMG < 0) { theorNatDMG = 0; }
         
-        damageAfterRes = (int)theorPlayDMG + (int)theorHeatDMG + (int)theorColdDMG + (int)theorNatDMG;
+        damageAfterRes = (int)theorPhysDMG + (int)theorHeatDMG + (int)theorColdDMG + (int)theorNatDMG;
     }
 
     public void ResistanceCheckEnemy(Damage damage)
     {
 
-        double theorPlayDMG = 0;
+        double theorPhysDMG = 0;
         double theorHeatDMG = 0;
         double theorColdDMG = 0;
         double theorNatDMG = 0;
 
 
-        theorPlayDMG = (damage.GetPhysicalDamage() - enemyArmor);
-        if (theorPlayDMG < 0) { theorPlayDMG = 0; }
+        theorPhysDMG = (damage.GetPhysicalDamage() - enemyArmor);
+        if (theorPhysDMG < 0) { theorPhysDMG = 0; }
 
         theorHeatDMG = ((double)damage.GetHeatDamage() - (double)damage.GetHeatDamage() / 100 * (double)enemyHeatResistance);
         if (theorHeatDMG < 0) { theorHeatDMG = 0; }
@@ -748,7 +748,7 @@ public class Battle : MonoBehaviour
 
         theorNatDMG = damage.GetNatureDamage();
 
-        damageAfterRes = (int)theorPlayDMG + (int)theorHeatDMG + (int)theorColdDMG + (int)theorNatDMG;
+        damageAfterRes = (int)theorPhysDMG + (int)theorHeatDMG + (int)theorColdDMG + (int)theorNatDMG;
     }
     #endregion
 

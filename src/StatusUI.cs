@@ -264,8 +264,8 @@ public class StatusUI : MonoBehaviour
 
                 foreach (InventorySlot slot in equipmentInventory.Container.Items)
                 {
-                    EquipmentItemObject temp = (EquipmentItemObject)slot.item;
-                    if (temp.subType.ToString() == "MainHandOne" || temp.subType.ToString() == "MainHandTwo")
+                    EquipmentItemObject equipmentItem = (EquipmentItemObject)slot.item;
+                    if (equipmentItem.subType.ToString() == "MainHandOne" || equipmentItem.subType.ToString() == "MainHandTwo")
                     {
                         if (!mainHandSlotButtonList.ContainsKey(slot))
                         {
@@ -292,8 +292,8 @@ public class StatusUI : MonoBehaviour
 
                 foreach (InventorySlot slot in equipmentInventory.Container.Items)
                 {
-                    EquipmentItemObject temp = (EquipmentItemObject)slot.item;
-                    if (temp.subType.ToString() == "OffHand")
+                    EquipmentItemObject equipmentItem = (EquipmentItemObject)slot.item;
+                    if (equipmentItem.subType.ToString() == "OffHand")
                     {
                         if (!offHandSlotButtonList.ContainsKey(slot))
                         {
@@ -320,8 +320,8 @@ public class StatusUI : MonoBehaviour
 
                 foreach (InventorySlot slot in equipmentInventory.Container.Items)
                 {
-                    EquipmentItemObject temp = (EquipmentItemObject)slot.item;
-                    if (temp.subType.ToString() == "Head")
+                    EquipmentItemObject equipmentItem = (EquipmentItemObject)slot.item;
+                    if (equipmentItem.subType.ToString() == "Head")
                     {
                         if (!headSlotButtonList.ContainsKey(slot))
                         {
@@ -348,8 +348,8 @@ public class StatusUI : MonoBehaviour
 
                 foreach (InventorySlot slot in equipmentInventory.Container.Items)
                 {
-                    EquipmentItemObject temp = (EquipmentItemObject)slot.item;
-                    if (temp.subType.ToString() == "Body")
+                    EquipmentItemObject equipmentItem = (EquipmentItemObject)slot.item;
+                    if (equipmentItem.subType.ToString() == "Body")
                     {
                         if (!bodySlotButtonList.ContainsKey(slot))
                         {
@@ -376,8 +376,8 @@ public class StatusUI : MonoBehaviour
 
                 foreach (InventorySlot slot in equipmentInventory.Container.Items)
                 {
-                    EquipmentItemObject temp = (EquipmentItemObject)slot.item;
-                    if (temp.subType.ToString() == "Boot")
+                    EquipmentItemObject equipmentItem = (EquipmentItemObject)slot.item;
+                    if (equipmentItem.subType.ToString() == "Boot")
                     {
                         if (!bootSlotButtonList.ContainsKey(slot))
                         {
