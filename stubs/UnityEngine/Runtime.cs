@@ -65,11 +65,6 @@ namespace UnityEngine
     {
         private static System.Random generator = new System.Random();
 
-        public static void InitState(int seed)
-        {
-            generator = new System.Random(seed);
-        }
-
         public static int Range(int minInclusive, int maxExclusive)
         {
             return maxExclusive <= minInclusive ? minInclusive : generator.Next(minInclusive, maxExclusive);
